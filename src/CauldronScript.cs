@@ -64,8 +64,10 @@ public class CauldronScript : MonoBehaviour
 
         for (int i = 0; i < Orb.Length; i++) {
             // Child index is (colour-1)*4+slot, so children 0-15 are one marker per colour per
-            // slot. An empty slot (0) computes a negative index for GetChild.
-            transform.GetChild((Orb[i]-1)*4+i).gameObject.SetActive(Orb[i] > 0);
+            // slot. A slot shows its colour's marker and hides the other three; empty, it hides all.
+            for (int colour = 1; colour <= 4; colour++) {
+                transform.GetChild((colour-1)*4+i).gameObject.SetActive(Orb[i] == colour);
+            }
         }
 
         // A recipe is ready only once all four slots are filled and the counter reaches
