@@ -80,10 +80,12 @@ public static class Program {
             Print("cooking", cauldron);
         }
         cauldron.ClearCauldron();
+        Engine.Frame(1);
         Print("cleared", cauldron);
         while (cauldron.cauldronIsCooking) {
             Engine.Frame(1);
         }
+        Engine.Frame(1);
         Print("timer ran out", cauldron);
         cauldron.TakeOrbFire();
         cauldron.TakeOrbWater();
