@@ -29,10 +29,13 @@ public static class Program {
         return (game, destroy.GetComponent<DestroyArea>(), cauldron.GetComponent<CauldronScript>());
     }
 
+    public static void Trigger(Component to, Component other) =>
+        to.gameObject.SendMessage("OnTriggerEnter2D", other.GetComponent<Collider2D>());
+
     // Each of two meeting colliders gets OnTriggerEnter2D with the other, as the physics would.
     static void Touch(Component a, Component b) {
-        a.gameObject.SendMessage("OnTriggerEnter2D", b.GetComponent<Collider2D>());
-        b.gameObject.SendMessage("OnTriggerEnter2D", a.GetComponent<Collider2D>());
+        Trigger(a, b);
+        Trigger(b, a);
     }
 
     static void Print(string step, CauldronScript c) {

@@ -18,9 +18,6 @@ public class PaddleTests {
         Engine.Frame(0.02f);
     }
 
-    static void Trigger(Component to, Component other) =>
-        to.gameObject.SendMessage("OnTriggerEnter2D", other.GetComponent<Collider2D>());
-
     static void AssertColour(Component target, Color colour) {
         Assert.Equal(colour, target.GetComponent<Light2D>().color);
         Assert.Equal(colour, target.GetComponent<SpriteRenderer>().color);
@@ -71,7 +68,7 @@ public class PaddleTests {
     public void LostBallStopsRidesThePaddleAndTakesANewColour() {
         game.activeBall(true);
         game.colors = new[] { new Color(0, 0, 1) };
-        Trigger(destroy, game.ball);
+        Program.Trigger(destroy, game.ball);
         Engine.Frame(0.02f);
         Assert.Equal(Vector2.zero, body.velocity);
         Assert.Equal(new Vector3(0, -92, 0), game.ball.transform.position);
@@ -81,7 +78,7 @@ public class PaddleTests {
     [Fact]
     public void CaughtItemColoursTheRacket() {
         game.item.GetComponent<Light2D>().color = new Color(1, 0, 1);
-        Trigger(game.item, game.racket);
+        Program.Trigger(game.item, game.racket);
         AssertColour(game.racket, new Color(1, 0, 1));
     }
 
@@ -91,7 +88,7 @@ public class PaddleTests {
         foreach (var (area, other) in new (Component, Component)[] { (destroy, item), (item, destroy) }) {
             item.transform.position = new Vector3(0, -130, 0);
             item.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -50);
-            Trigger(area, other);
+            Program.Trigger(area, other);
             Assert.Equal(150, item.transform.position.y);
             Assert.InRange(item.transform.position.x, -85, 84);
             Assert.Equal(Vector2.zero, item.GetComponent<Rigidbody2D>().velocity);
