@@ -38,10 +38,12 @@ public static class Program {
         Trigger(b, a);
     }
 
+    public static int[] Shown(CauldronScript c) =>
+        Enumerable.Range(0, 17).Where(i => c.transform.GetChild(i).gameObject.activeSelf).ToArray();
+
     static void Print(string step, CauldronScript c) {
-        var shown = Enumerable.Range(0, 17).Where(i => c.transform.GetChild(i).gameObject.activeSelf);
         Console.WriteLine($"{step}: orbs {string.Join(",", c.Orb)}, CounterRecipe {c.CounterRecipe}, " +
-            $"CookedMagic {string.Join(",", c.CookedMagic ?? new int[0])}, markers shown [{string.Join(",", shown)}]");
+            $"CookedMagic {string.Join(",", c.CookedMagic ?? new int[0])}, markers shown [{string.Join(",", Shown(c))}]");
     }
 
     public static void Main() {

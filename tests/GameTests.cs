@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.Experimental.Rendering.Universal;
 using Xunit;
@@ -101,7 +100,7 @@ public class CauldronTests {
 
     readonly CauldronScript cauldron = Program.BuildScene().cauldron;
 
-    int[] Shown() => Enumerable.Range(0, 17).Where(i => cauldron.transform.GetChild(i).gameObject.activeSelf).ToArray();
+    int[] Shown() => Program.Shown(cauldron);
 
     void Seconds(int count) {
         for (int i = 0; i < count; i++) Engine.Frame(1);
